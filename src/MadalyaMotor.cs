@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections.Generic;
+public class MadalyaMotor  {
+
+    /// <summary>
+    /// The flag is static, so only the first instance loads saved medals; later instances start
+    /// with an empty list.
+    /// </summary>
+    static bool kuruldu = false;
+
+    List<MadalyaTipleri> kazanilmisMadalyalar = new List<MadalyaTipleri>();
+
+    public MadalyaMotor() {
+        if(!kuruldu)
+            Kur();
+    }
+
+    public void TestMadalya() {
+        Debug.Log("testing madalya");
+        foreach (var item in MadalyaStatus())
+        {
+            Debug.Log("Kazanilan" + item);
+        }
+    }
+
+    void Kur() {
+        kuruldu = true;
+        // Copies saved medals and skips duplicates, so each type appears once.
+        foreach (var item in MyGameManager.Instance.MySavedStats.kazanilmisMadalyalar)
+		{
+            if (kazanilmisMadalyalar.Contains(item))
+                continue;
+			
+			kazanilmisMadalyalar.Add(item);		    
+		}
+    }
+	
+    public List<MadalyaTipleri> MadalyaStatus()
+    {
+        return kazanilmisMadalyalar;
+    }
+
+	public bool MadalyaKazanmisMi(MadalyaTipleri madalya) {
+		foreach (var item in kazanilmisMadalyalar) {
+			if (madalya == item)
+				return true;
+				
+		}
+        return false;
+	}
+    /// <summary>
+    /// Saves only when the medal is new; repeat awards neither add nor save.
+    /// </summary>
+    public void MadalyaKazandir(MadalyaTipleri madalya) {
+		if(MadalyaKazanmisMi(madalya))
+			return;
+		else{
+			kazanilmisMadalyalar.Add(madalya);
+			MyGameManager.Instance.SaveMyStats();
+		}
+    }
+}
