@@ -434,7 +434,7 @@ public class BarrelMotor : MonoBehaviour
         foreach (GameObject item in MyGameManager.Instance.listeBekleyenComboMesajObjeleri)
         {
             var script = item.GetComponent<ComboObjesi>();
-            if (script.durum == ComboObjeDurumlari.BEKLIYOR && script.faktor == comboFaktoru)
+            if (script.durum == ComboDurumu.Bekliyor && script.faktor == comboFaktoru)
             {
                 script.AktifYap(pozisyon);
                 audio.PlayOneShot(sound_comboshot);
