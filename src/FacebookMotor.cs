@@ -65,35 +65,17 @@ public class FacebookMotor : MonoBehaviour {
 		myFacebookFriendScores.Clear();
 		// Rows come best first: {"data":[{"score":N,"user":{"id":"...","name":"First Last"}}]}.
 		using(JsonDocument doc = JsonDocument.Parse(result.Text)) {
-			JsonElement data;
-			if(doc.RootElement.TryGetProperty("data", out data) && data.ValueKind == JsonValueKind.Array) {
-				foreach(JsonElement satir in data.EnumerateArray()) {
-					FacebookProfile profil = new FacebookProfile();
-					JsonElement deger;
-					int skor;
-					if(satir.TryGetProperty("score", out deger) && deger.ValueKind == JsonValueKind.Number && deger.TryGetInt32(out skor)) {
-						profil.score = skor;
-					}
-					JsonElement user;
-					if(satir.TryGetProperty("user", out user) && user.ValueKind == JsonValueKind.Object) {
-						if(user.TryGetProperty("id", out deger) && deger.ValueKind == JsonValueKind.String) {
-							profil.id = deger.GetString() ?? string.Empty;
-						}
-						if(user.TryGetProperty("name", out deger) && deger.ValueKind == JsonValueKind.String) {
-							// "First Last" splits at the first space; a single name leaves last_name empty.
-							string isim = (deger.GetString() ?? string.Empty).Trim();
-							int bosluk = isim.IndexOf(' ');
-							if(bosluk < 0) {
-								profil.first_name = isim;
-							}
-							else {
-								profil.first_name = isim.Substring(0, bosluk);
-								profil.last_name = isim.Substring(bosluk + 1).Trim();
-							}
-						}
-					}
-					myFacebookFriendScores.Add(profil);
+			foreach(JsonElement satir in doc.RootElement.GetProperty("data").EnumerateArray()) {
+				JsonElement user = satir.GetProperty("user");
+				string[] isim = user.GetProperty("name").GetString().Split(new char[] {' '}, 2);
+				FacebookProfile profil = new FacebookProfile();
+				profil.id = user.GetProperty("id").GetString();
+				profil.first_name = isim[0];
+				if(isim.Length > 1) {
+					profil.last_name = isim[1];
 				}
+				profil.score = satir.GetProperty("score").GetInt32();
+				myFacebookFriendScores.Add(profil);
 			}
 		}
 		MyGameManager.Instance.menuButtonManagerScript.aksiyonFacebookScoreboardGoster();

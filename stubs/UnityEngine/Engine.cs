@@ -224,7 +224,8 @@ public static class Engine {
 		Input.Set(Input.mousePosition, false, KeyCode.None, new[] { new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(0, dy) } });
 		Step();
 	}
-	public static void Wait(float seconds) { for (int i = 0; i < Math.Round(seconds * 60); i++) Step(); }
+	/// <summary>Frames for so many seconds, or until the game quits.</summary>
+	public static void Wait(float seconds) { for (int i = 0; i < Math.Round(seconds * 60) && !QuitRequested; i++) Step(); }
 
 	/// <summary>One frame: scene switch, Start and Update, coroutines and Invoke, physics and
 	/// triggers, OnGUI, end-of-frame coroutines, destroys. The input holds for this frame only.</summary>
