@@ -629,7 +629,7 @@ public class MyGameManager : MonoBehaviour {
 
         // other
         data.ToplamAltin = this.toplamKazanilanAltin;
-        data.OynananOyunAdedi = (this.oynanan_oyun_adedi+1);
+        data.OynananOyunAdedi = this.oynanan_oyun_adedi;
 		
         bf.Serialize(file, data);
 		file.Close();
