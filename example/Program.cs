@@ -87,7 +87,10 @@ public static class Host {
 
 		GameObject manager = new GameObject("GameManager");
 		MyGameManager game = manager.AddComponent<MyGameManager>();
-		ProgressBar bar = Fill(manager.AddComponent<ProgressBar>());
+		ProgressBar bar = manager.AddComponent<ProgressBar>();
+		bar.healthGrupArkaplanTasarimi = new Texture2D(256, 128) { name = "healthGrupArkaplanTasarimi" };
+		bar.bulletGrupArkaplanTasarimi = new Texture2D(256, 128) { name = "bulletGrupArkaplanTasarimi" };
+		Fill(bar);
 
 		GameObject main = new GameObject("Main Camera") { tag = "MainCamera" };
 		main.AddComponent<Camera>();

@@ -175,6 +175,7 @@ public static class Engine {
 	static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
 	static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 	internal static AsyncOperation loading;
+	static double clock;
 	internal static bool building;
 
 	internal class Invocation { internal MonoBehaviour owner; internal string method; internal float at; }
@@ -213,7 +214,7 @@ public static class Engine {
 		objects.Clear(); routines.Clear(); invokes.Clear(); pendingDestroy.Clear(); scenes.Clear();
 		touching.Clear(); LogLines.Clear(); Drawn.Clear(); Resources.assets.Clear();
 		loading = null; building = false; frameCount = 0; QuitRequested = false;
-		Time.time = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
+		clock = Time.time = 0; Time.timeScale = 1; Time.fixedDeltaTime = 0.02f;
 		Input.Set(Vector3.zero, false, KeyCode.None, new Touch[0]);
 		Social.Active = null;
 	}
@@ -231,7 +232,8 @@ public static class Engine {
 	/// triggers, OnGUI, end-of-frame coroutines, destroys. The input holds for this frame only.</summary>
 	public static void Step() {
 		frameCount++;
-		Time.time += Time.deltaTime;
+		clock += Time.deltaTime;
+		Time.time = (float)clock;
 		if (loading != null) {
 			if (loading.allowSceneActivation && loading.progress >= 0.9f) {
 				AsyncOperation op = loading;
@@ -247,9 +249,9 @@ public static class Engine {
 			if (!b.started && Running(b)) { b.started = true; Send(b, "Start"); }
 		foreach (MonoBehaviour b in live) if (b.started && Running(b)) Send(b, "Update");
 		foreach (Coroutine c in routines.ToList())
-			if (!c.endOfFrame && c.frame < frameCount && Time.time >= c.wakeAt) Resume(c);
+			if (!c.endOfFrame && c.frame < frameCount && Due(c.wakeAt)) Resume(c);
 		foreach (Invocation i in invokes.ToList())
-			if (Time.time >= i.at) {
+			if (Due(i.at)) {
 				invokes.Remove(i);
 				if (Running(i.owner)) Method(i.owner.GetType(), i.method, 0).Invoke(i.owner, BindingFlags.DoNotWrapExceptions, null, null, null);
 			}
@@ -262,6 +264,9 @@ public static class Engine {
 		routines.RemoveAll(c => c.done);
 		Input.Set(Input.mousePosition, false, KeyCode.None, new Touch[0]);
 	}
+
+	/// <summary>Within a rounding of the time: six frames make 0.1 s.</summary>
+	static bool Due(float at) { return Time.time >= at - 1e-4f; }
 
 	static List<MonoBehaviour> Behaviours() {
 		return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
