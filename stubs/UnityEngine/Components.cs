@@ -182,7 +182,6 @@ public static class Physics2D {
 /// <summary>Orthographic; the screen's origin is at the bottom left.</summary>
 public class Camera : Behaviour {
 	public float orthographicSize = 5;
-	public bool orthographic = true;
 	public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 	/// <summary>The camera on the active object tagged MainCamera.</summary>

@@ -18,7 +18,6 @@ public struct Vector2 {
 	public static Vector2 operator *(float d, Vector2 a) { return a * d; }
 	public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-	public override string ToString() { return "(" + x + ", " + y + ")"; }
 }
 
 public struct Vector3 {
@@ -32,7 +31,6 @@ public struct Vector3 {
 	public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 	public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
 	public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-	public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 }
 
 public struct Quaternion {
@@ -64,7 +62,6 @@ public struct Color {
 	public static Color red { get { return new Color(1, 0, 0); } }
 	public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
 	public static Color green { get { return new Color(0, 1, 0); } }
-	public override string ToString() { return "RGBA(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")"; }
 }
 
 public struct Color32 {
@@ -79,7 +76,7 @@ public struct Color32 {
 public enum Space { World, Self }
 public enum KeyCode { None = 0, Escape = 27, Space = 32 }
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 public struct Touch {
