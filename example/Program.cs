@@ -11,6 +11,7 @@ using UnityEngine;
 
 public static class Host {
 	public const string FirstScene = "preloader";
+	const string Commands = "commands: show | tap X Y | key Escape | key Space | drag DY | wait S | quit";
 
 	public static void Main() {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
@@ -18,7 +19,7 @@ public static class Host {
 		Application.persistentDataPath = Path.Combine(Directory.GetCurrentDirectory(), "save");
 		Start();
 		Engine.Wait(1);
-		Console.WriteLine("commands: show | tap X Y | key Escape | key Space | drag DY | wait S | quit");
+		Console.WriteLine(Commands);
 		int printed = 0;
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
@@ -32,7 +33,7 @@ public static class Host {
 					case "drag": Engine.Drag(float.Parse(w[1])); break;
 					case "wait": Engine.Wait(float.Parse(w[1])); break;
 					case "quit": return;
-					default: Console.WriteLine("commands: show | tap X Y | key Escape | key Space | drag DY | wait S | quit"); break;
+					default: Console.WriteLine(Commands); break;
 				}
 			}
 			catch (Exception e) {

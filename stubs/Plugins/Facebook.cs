@@ -4,7 +4,6 @@
 // the call returns). Signed out, every call but Login answers an error.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -29,21 +28,14 @@ public static class FB {
 	private const string LocalPlayerId = "100000000000001";
 	private const string LocalPlayerName = "Local Player";
 
-	private class SkorSatiri {
-		public string id;
-		public string name;
-		public int score;
-	}
-
-	private static readonly List<SkorSatiri> skorlar = new List<SkorSatiri>();
+	private static readonly Dictionary<string, JsonObject> skorlar = new Dictionary<string, JsonObject>();
 	private static readonly List<WWWForm> fotograflar = new List<WWWForm>();
 	private static readonly List<string> istekler = new List<string>();
-	private static int sonId = 0;
 
 	public static bool IsLoggedIn { get; private set; }
 
 	/// <summary>The signed-in player's id; empty when signed out.</summary>
-	public static string UserId { get; private set; } = string.Empty;
+	public static string UserId { get { return IsLoggedIn ? LocalPlayerId : string.Empty; } }
 
 	/// <summary>Photos posted to /me/photos, oldest first.</summary>
 	public static IReadOnlyList<WWWForm> Photos { get { return fotograflar; } }
@@ -51,89 +43,54 @@ public static class FB {
 	/// <summary>Messages sent with AppRequest, oldest first.</summary>
 	public static IReadOnlyList<string> AppRequests { get { return istekler; } }
 
-	public static void Init(Action onInitComplete = null) {
-		if(onInitComplete != null) {
-			onInitComplete();
-		}
+	public static void Init() {
 	}
 
 	/// <summary>Signs the local player in, whatever the scope, and answers without error.</summary>
-	public static void Login(string scope, FacebookDelegate callback = null) {
+	public static void Login(string scope, FacebookDelegate callback) {
 		IsLoggedIn = true;
-		UserId = LocalPlayerId;
 		Debug.Log("Facebook: signed in as " + LocalPlayerName);
-		JsonObject cevap = new JsonObject {
-			["user_id"] = LocalPlayerId,
-			["granted_scopes"] = scope ?? string.Empty
-		};
-		Cevapla(callback, cevap);
+		callback(new FBResult(new JsonObject { ["user_id"] = LocalPlayerId }.ToJsonString(), null));
 	}
 
-	/// <summary>
-	/// Answers POST /me/scores (form field "score"), GET /app/scores (best first) and
-	/// POST /me/photos (keeps the form). A query string after the path is ignored.
-	/// </summary>
+	/// <summary>Answers POST /me/scores (form field "score"), GET /app/scores (best first) and
+	/// POST /me/photos (keeps the form).</summary>
 	public static void API(string query, HttpMethod method, FacebookDelegate callback, WWWForm form = null) {
+		JsonObject cevap;
 		if(!IsLoggedIn) {
-			Hata(callback, "Not logged in");
+			callback(new FBResult(string.Empty, "Not logged in"));
 			return;
 		}
-		string yol = (query ?? string.Empty).Split('?')[0].Trim().TrimEnd('/');
-		if(!yol.StartsWith("/")) {
-			yol = "/" + yol;
-		}
-
-		if(method == HttpMethod.POST && yol == "/me/scores") {
-			object deger = null;
-			int skor;
-			if(form == null || !form.fields.TryGetValue("score", out deger) || !(deger is string)
-				|| !int.TryParse((string)deger, NumberStyles.Integer, CultureInfo.InvariantCulture, out skor)) {
-				Hata(callback, "(#100) The parameter score is required");
-				return;
-			}
-			SkorYaz(LocalPlayerId, LocalPlayerName, skor);
+		if(query == "/me/scores") {
+			string skor = (string)form.fields["score"];
+			SkorYaz(LocalPlayerId, LocalPlayerName, int.Parse(skor));
 			Debug.Log("Facebook: score " + skor + " posted");
-			Cevapla(callback, new JsonObject { ["success"] = true });
+			cevap = new JsonObject { ["success"] = true };
 		}
-		else if(method == HttpMethod.GET && yol == "/app/scores") {
+		else if(query == "/app/scores") {
 			JsonArray data = new JsonArray();
-			foreach(SkorSatiri satir in skorlar.OrderByDescending(s => s.score)) {
-				data.Add(new JsonObject {
-					["score"] = satir.score,
-					["user"] = new JsonObject { ["id"] = satir.id, ["name"] = satir.name }
-				});
+			foreach(JsonObject satir in skorlar.Values.OrderByDescending(s => (int)s["score"])) {
+				data.Add(satir.DeepClone());
 			}
-			Cevapla(callback, new JsonObject { ["data"] = data });
-		}
-		else if(method == HttpMethod.POST && yol == "/me/photos") {
-			if(form == null) {
-				Hata(callback, "(#324) Requires upload file");
-				return;
-			}
-			fotograflar.Add(form);
-			Debug.Log("Facebook: photo uploaded");
-			Cevapla(callback, new JsonObject { ["id"] = YeniId() });
+			cevap = new JsonObject { ["data"] = data };
 		}
 		else {
-			Hata(callback, "Unsupported request: " + method + " " + yol);
+			fotograflar.Add(form);
+			Debug.Log("Facebook: photo uploaded");
+			cevap = new JsonObject { ["id"] = "photo" + fotograflar.Count };
 		}
+		callback(new FBResult(cevap.ToJsonString(), null));
 	}
 
-	/// <summary>Records the request and answers its id and recipients.</summary>
-	public static void AppRequest(string message, string[] to = null, string title = null, FacebookDelegate callback = null) {
+	/// <summary>Records the request and answers its id.</summary>
+	public static void AppRequest(string message, string[] to, string title, FacebookDelegate callback) {
 		if(!IsLoggedIn) {
-			Hata(callback, "Not logged in");
+			callback(new FBResult(string.Empty, "Not logged in"));
 			return;
 		}
 		istekler.Add(message);
 		Debug.Log("Facebook: invitation sent: " + message);
-		JsonArray alicilar = new JsonArray();
-		if(to != null) {
-			foreach(string kisi in to) {
-				alicilar.Add(kisi);
-			}
-		}
-		Cevapla(callback, new JsonObject { ["request"] = YeniId(), ["to"] = alicilar });
+		callback(new FBResult(new JsonObject { ["request"] = "request" + istekler.Count }.ToJsonString(), null));
 	}
 
 	/// <summary>For tests only: adds, or replaces, another player's score in the table.</summary>
@@ -144,37 +101,12 @@ public static class FB {
 	/// <summary>For tests: signs out and forgets every score, photo and request.</summary>
 	public static void Reset() {
 		IsLoggedIn = false;
-		UserId = string.Empty;
 		skorlar.Clear();
 		fotograflar.Clear();
 		istekler.Clear();
-		sonId = 0;
 	}
 
 	private static void SkorYaz(string id, string name, int score) {
-		SkorSatiri satir = skorlar.Find(s => s.id == id);
-		if(satir == null) {
-			satir = new SkorSatiri { id = id };
-			skorlar.Add(satir);
-		}
-		satir.name = name;
-		satir.score = score;
-	}
-
-	private static string YeniId() {
-		sonId++;
-		return (900000000000000L + sonId).ToString(CultureInfo.InvariantCulture);
-	}
-
-	private static void Cevapla(FacebookDelegate callback, JsonNode cevap) {
-		if(callback != null) {
-			callback(new FBResult(cevap.ToJsonString(), null));
-		}
-	}
-
-	private static void Hata(FacebookDelegate callback, string mesaj) {
-		if(callback != null) {
-			callback(new FBResult(string.Empty, mesaj));
-		}
+		skorlar[id] = new JsonObject { ["score"] = score, ["user"] = new JsonObject { ["id"] = id, ["name"] = name } };
 	}
 }

@@ -36,35 +36,31 @@ namespace GooglePlayGames {
 		/// <summary>Progress of 100 or more unlocks the achievement. Signed out: false, nothing kept.</summary>
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) {
 			bool sonuc = false;
-			if(kullanici.authenticated && !string.IsNullOrEmpty(achievementID)) {
+			if(kullanici.authenticated) {
 				if(progress >= 100.0 && acilanAchievementlar.Add(achievementID)) {
 					Debug.Log("Play Games: achievement unlocked " + achievementID);
 				}
 				sonuc = true;
 			}
-			if(callback != null) {
-				callback(sonuc);
-			}
+			callback(sonuc);
 		}
 
 		/// <summary>Keeps the best score per board. Signed out: false, nothing kept.</summary>
 		public void ReportScore(long score, string board, Action<bool> callback) {
 			bool sonuc = false;
-			if(kullanici.authenticated && !string.IsNullOrEmpty(board)) {
+			if(kullanici.authenticated) {
 				long eski;
 				if(!enIyiSkorlar.TryGetValue(board, out eski) || score > eski) {
 					enIyiSkorlar[board] = score;
 				}
 				sonuc = true;
 			}
-			if(callback != null) {
-				callback(sonuc);
-			}
+			callback(sonuc);
 		}
 
 		public void ShowLeaderboardUI(string board) {
 			long skor;
-			if(board != null && enIyiSkorlar.TryGetValue(board, out skor)) {
+			if(enIyiSkorlar.TryGetValue(board, out skor)) {
 				Debug.Log("Play Games leaderboard " + board + ": best score " + skor);
 			}
 			else {
@@ -85,9 +81,7 @@ namespace GooglePlayGames {
 			public void Authenticate(Action<bool> callback) {
 				authenticated = true;
 				Debug.Log("Play Games: signed in");
-				if(callback != null) {
-					callback(true);
-				}
+				callback(true);
 			}
 		}
 	}

@@ -167,11 +167,11 @@ public static class Physics2D {
 				Collider2D a = all[i], b = all[j];
 				if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || (a.rigidbody2D == null && b.rigidbody2D == null) || !Overlap(a, b)) continue;
 				now.Add((a, b));
-				if (Engine.Touching.Contains((a, b))) continue;
+				if (Engine.touching.Contains((a, b))) continue;
 				foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(m, "OnTriggerEnter2D", b);
 				foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Engine.Send(m, "OnTriggerEnter2D", a);
 			}
-		Engine.Touching = now;
+		Engine.touching = now;
 	}
 	static bool Overlap(Collider2D a, Collider2D b) {
 		Vector2 d = (Vector2)a.transform.position - (Vector2)b.transform.position;

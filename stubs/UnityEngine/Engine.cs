@@ -173,7 +173,7 @@ public static class Engine {
 	internal static readonly List<Object> pendingDestroy = new List<Object>();
 	static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 	static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
-	static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+	internal static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 	internal static AsyncOperation loading;
 	static double clock;
 	internal static bool building;
@@ -371,7 +371,6 @@ public static class Engine {
 	internal static IEnumerable<Collider2D> ActiveColliders() {
 		return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled);
 	}
-	internal static HashSet<(Collider2D, Collider2D)> Touching { get { return touching; } set { touching = value; } }
 }
 
 public struct DrawnItem {
