@@ -53,19 +53,22 @@ public static class Host {
 		Engine.LoadScene(FirstScene);
 	}
 
-	/// <summary>What OnGUI drew in the last frame, then every active object with a collider, each
-	/// with the screen point to tap.</summary>
+	/// <summary>What OnGUI drew in the last frame, then every active object on screen with a collider
+	/// or a sprite, each with its screen point (to tap, where it has a collider) and its renderer's
+	/// colour where that is not white.</summary>
 	static void Show() {
 		foreach (DrawnItem d in Engine.Drawn) {
 			bool control = d.kind == "button" || d.kind == "slider";
 			Console.WriteLine(d.kind + ": " + d.text + (control ? "  tap " + (int)(d.rect.x + d.rect.width / 2) + " " + (int)(Screen.height - d.rect.y - d.rect.height / 2) : ""));
 		}
 		Camera[] cameras = Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).Where(c => c != null).ToArray();
-		foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy && g.GetComponent<Collider2D>() != null)) {
+		foreach (GameObject g in Engine.Objects.Where(g => g.activeInHierarchy && (g.GetComponent<Collider2D>() != null || g.GetComponent<SpriteRenderer>() != null))) {
 			foreach (Camera c in cameras) {
 				Vector3 s = c.WorldToScreenPoint(g.transform.position);
 				if (s.x < 0 || s.y < 0 || s.x > Screen.width || s.y > Screen.height) continue;
-				Console.WriteLine("object: " + g.name + " (" + LayerMask.LayerToName(g.layer) + ")  tap " + (int)s.x + " " + (int)s.y);
+				Color32 k = g.renderer == null ? Color.white : g.renderer.material.color;
+				string colour = k.r == 255 && k.g == 255 && k.b == 255 && k.a == 255 ? "" : "  color " + k.r + "," + k.g + "," + k.b + "," + k.a;
+				Console.WriteLine("object: " + g.name + " (" + LayerMask.LayerToName(g.layer) + ")  " + (g.GetComponent<Collider2D>() != null ? "tap " : "") + (int)s.x + " " + (int)s.y + colour);
 				break;
 			}
 		}
