@@ -134,8 +134,8 @@ public class GameOverButtonMotor : MonoBehaviour
 
 			Ray ray = EverGreen.cameraSecond.ScreenPointToRay(Input.mousePosition);
 			// The ray is cast from the second camera and reaches 20 units; buttons farther along
-			// the ray are not hit.
-			RaycastHit2D h_body =	Physics2D.Raycast(ray.origin, ray.direction, 20f);
+			// the ray are not hit, and only the GameOverGUI layer is hit.
+			RaycastHit2D h_body =	Physics2D.Raycast(ray.origin, ray.direction, 20f, vurulabilirGameOverObjeleriLayerCast);
 
 			if(h_body){
 
@@ -269,12 +269,10 @@ public class GameOverButtonMotor : MonoBehaviour
 					
 					if(!fb_screenshot_clicked)
 					{
-						fb_screenshot_clicked = true;
-						
-						// The flag is set even when signed out, which keeps the screenshot button
-						// disabled after a tap made before login.
+						// A tap made before login sets no flag, so the button works once signed in.
 						if(FB.IsLoggedIn)
 						{
+							fb_screenshot_clicked = true;
 							
 							btn_facebook_screenshot_button.renderer.material.color = inaktif_buton_rengi;
 							

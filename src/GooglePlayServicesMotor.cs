@@ -53,7 +53,7 @@ public class GooglePlayServicesMotor : MonoBehaviour {
 			}
 			else{}
 		});
-		return true;
+		return sonuc;
 	}
 
     public bool isLoggedInGooglePlayServices() {
@@ -78,10 +78,9 @@ public class GooglePlayServicesMotor : MonoBehaviour {
     }
 
     public bool ShowLeaderboard() {
-        bool sonuc = false;
-        // On success, SubmitScore's callback also opens the leaderboard UI.
-        SubmitScore();
-        if (isLoggedInGooglePlayServices()) {
+        // On success, SubmitScore's callback opens the leaderboard UI; otherwise it is opened here.
+        bool sonuc = SubmitScore();
+        if (!sonuc && isLoggedInGooglePlayServices()) {
             sonuc = true;
 			((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(leaderboard);
         }
@@ -111,6 +110,7 @@ public class GooglePlayServicesMotor : MonoBehaviour {
     public bool ShowAchievements() {
         bool sonuc = false;
         if (isLoggedInGooglePlayServices()) {
+            sonuc = true;
             Social.ShowAchievementsUI();
         }
         return sonuc;

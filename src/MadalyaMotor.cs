@@ -3,10 +3,9 @@ using System.Collections.Generic;
 public class MadalyaMotor  {
 
     /// <summary>
-    /// The flag is static, so only the first instance loads saved medals; later instances start
-    /// with an empty list.
+    /// Each instance loads the saved medals once.
     /// </summary>
-    static bool kuruldu = false;
+    bool kuruldu = false;
 
     List<MadalyaTipleri> kazanilmisMadalyalar = new List<MadalyaTipleri>();
 

@@ -351,14 +351,14 @@ public class MenuButtonManager : MonoBehaviour {
 			
 			int satir_sayisi = MyGameManager.Instance.facebookMotor.myFacebookFriendScores.Count;
 			
-			float scroll_former_top = 0;
+			float scroll_former_top = 200;
 			float scroll_scrolled_view_height = 200;
 	
 			if (satir_sayisi > 0) {
 				// The visible height is (rows + 1) * 60, kept between 120 and 250. The scrolled
 				// content height is (rows + 2) * 60, at least 300. With 3 friends: 240 visible and
-				// 300 content. With no friends the view keeps a height of 0 and the content stays
-				// 200.
+				// 300 content. With no friends the view and its content both stay 200 high, so the
+				// message shows whole.
 				scroll_former_top = Mathf.Min(250, Mathf.Max(120 ,  (satir_sayisi + 1) * 60  ) );		
 				scroll_scrolled_view_height = Mathf.Max(300, ( satir_sayisi  + 2  ) * 60  );	
 			}
@@ -767,6 +767,8 @@ public class MenuButtonManager : MonoBehaviour {
 	/// </summary>
 	public void tumAcikPencereleriKapat ()
 	{
+		// Nothing is left open, so the next press of a button opens its panel again.
+		aktif_aksiyon = "bos";
 		if (EverGreen.isGamePaused)
 		{
 			aksiyonPlay();

@@ -137,6 +137,10 @@ public class GameOverTests {
 		Assert.Equal(Color.white, Colour(report.btn_gps_login));
 		Assert.Equal(grey, Colour(report.btn_gps_leaderboard));
 
+		// A collider off the GameOverGUI layer in front of the button does not take its tap.
+		GameObject cover = new GameObject("cover");
+		cover.AddComponent<BoxCollider2D>();
+		cover.transform.position = report.btn_gps_login.transform.position - Vector3.forward;
 		TapReport("btn_gps_login");
 		Engine.Step();
 		Assert.Equal(grey, Colour(report.btn_gps_login));
@@ -147,7 +151,7 @@ public class GameOverTests {
 		foreach (string b in new[] { "btn_gps_leaderboard", "btn_gps_achievements", "btn_gps_rateus", "btn_ourGames", "btn_gps_logout" })
 			TapReport(b);
 		Engine.Step();
-		List<string> lines = Engine.LogLines.Skip(seen).Where(l => !l.StartsWith("sound:")).Distinct().ToList();
+		List<string> lines = Engine.LogLines.Skip(seen).Where(l => !l.StartsWith("sound:")).ToList();
 		Assert.Equal(new List<string> {
 			"log: Play Games leaderboard LEADERBOARD_ID_PLACEHOLDER: best score 42",
 			"log: Play Games achievements unlocked: none",
@@ -202,6 +206,7 @@ public class GameOverTests {
 	public void FacebookInviteAndScreenshot() {
 		MyGameManager game = World.Play();
 		game.GameStop();
+		TapReport("btn_facebook_screenshot_button");
 		TapReport("btn_facebook_login");
 		TapReport("btn_facebook_invite_friends");
 		TapReport("btn_facebook_screenshot_button");

@@ -145,6 +145,8 @@ public class MenuTests {
 		Assert.Empty(Find("Wanna Exit ?"));
 		Assert.True(EverGreen.isGameRunning);
 		Assert.Equal(1, Time.timeScale);
+		World.Tap("btn_settings");
+		Assert.Contains("SETTINGS :", World.Labels());
 	}
 
 	[Fact]

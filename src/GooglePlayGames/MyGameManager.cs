@@ -294,7 +294,7 @@ public class MyGameManager : MonoBehaviour {
 					bekleyenObjeSayisi++;
 				}
 			}
-			int randomIndex = UnityEngine.Random.Range(0, (bekleyenObjeSayisi - 1));
+			int randomIndex = UnityEngine.Random.Range(0, bekleyenObjeSayisi);
 			int pp = 0;
 			int counter = 0;
 			foreach(AtilabilirObjeler myObj in myTemplist) {
@@ -643,10 +643,10 @@ public class MyGameManager : MonoBehaviour {
 		if(File.Exists(kayitDosyası)) {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new KayitDosyasiBinder();
-			FileStream file = File.Open(kayitDosyası, FileMode.Open);
-			SaveDataObject data = (SaveDataObject)bf.Deserialize(file);
-			file.Close();
-			savedData = data;
+			using(FileStream file = File.Open(kayitDosyası, FileMode.Open)) {
+				SaveDataObject data = (SaveDataObject)bf.Deserialize(file);
+				savedData = data;
+			}
 		}
 		return savedData;
 	}
@@ -709,9 +709,9 @@ public class UpgradeObjesi {
 public class UpgradeMotor {
 	private List<UpgradeObjesi> upgradeObjeListesi = new List<UpgradeObjesi>();
 	/// <summary>
-	/// Static, so only the first UpgradeMotor in the process builds the list.
+	/// Each UpgradeMotor builds its list once.
 	/// </summary>
-	private static bool kuruldu = false;
+	private bool kuruldu = false;
 
 	public UpgradeMotor() {
 		if(!kuruldu) {
