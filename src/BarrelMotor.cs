@@ -99,8 +99,8 @@ public class BarrelMotor : MonoBehaviour
         {
             // Cycles 0 to 99 every second. The warning shows for the first 70 hundredths of each
             // second, so it blinks, and it stays on while the game is not running.
-            float tiklamaSiklikFaktoru = Mathf.FloorToInt(Time.time * 100) % 100;
-            if ((EverGreen.isGameRunning == false) || (tiklamaSiklikFaktoru < 70))
+            float salise = Mathf.FloorToInt(Time.time * 100) % 100;
+            if ((EverGreen.isGameRunning == false) || (salise < 70))
             {
                 txt_reload_warning.SetActive(true);
             }
@@ -132,16 +132,16 @@ public class BarrelMotor : MonoBehaviour
                 // every chamber is fired. Otherwise the click still turns and fires.
                 if (MyGameManager.Instance.myProgressBar.bullet_kalan_adet < 1)
                 {
-                    bool kursunKaldimi = true;
+                    bool tumMermilerAtildimi = true;
                     foreach (Mermi mermi in mermiListesi)
                     {
                         if (mermi.isFired == false)
                         {
-                            kursunKaldimi = false;
+                            tumMermilerAtildimi = false;
                             break;
                         }
                     }
-                    if (kursunKaldimi == true)
+                    if (tumMermilerAtildimi == true)
                     {
                         MyGameManager.Instance.GameFailed(GameFailTypes.OutOfBullet);
                     }
@@ -217,7 +217,7 @@ public class BarrelMotor : MonoBehaviour
         if (rayCastHit2DItem.collider != null)
         {
             var gameObjectItem = rayCastHit2DItem.collider.gameObject;
-            bool tumMermilerAtildimi = false;
+            bool kursunKaldimi = false;
 
             foreach (Mermi mermiItem in mermiListesi)
             {
@@ -247,11 +247,11 @@ public class BarrelMotor : MonoBehaviour
             {
                 if (mermiItem.isFired == false)
                 {
-                    tumMermilerAtildimi = true;
+                    kursunKaldimi = true;
                     break;
                 }
             }
-            if (tumMermilerAtildimi == false)
+            if (kursunKaldimi == false)
             {
                 txt_reload_warning_goster = true;
             }
@@ -489,13 +489,13 @@ public class BarrelMotor : MonoBehaviour
             
             // The handler's return plus the kept rounds is taken as the number of chambers to
             // load.
-            int kursunuKazandi = MyGameManager.Instance.myProgressBar.HandlerBulletToplamAdetDegisikligi(yeniKursunSayisi) + ateslenmemisAtislarinAdedi;
+            int yuklenecekKursunAdedi = MyGameManager.Instance.myProgressBar.HandlerBulletToplamAdetDegisikligi(yeniKursunSayisi) + ateslenmemisAtislarinAdedi;
 
             
-            if (kursunuKazandi > 0)
+            if (yuklenecekKursunAdedi > 0)
             {
                 // kursunları ateşlenmiş olarak işaretle
-                basarisizAtisAdedi = silahSilindirKursunKapasitesi - kursunuKazandi;
+                basarisizAtisAdedi = silahSilindirKursunKapasitesi - yuklenecekKursunAdedi;
                 
                 // All chambers are marked fired first, then refilled one at a time from the
                 // locator, so the loaded rounds sit next to each other.
@@ -506,10 +506,10 @@ public class BarrelMotor : MonoBehaviour
                 }
 
                 // Each step loads the chamber under the locator and turns one step, until
-                // kursunuKazandi runs out or six steps are done.
+                // yuklenecekKursunAdedi runs out or six steps are done.
                 for (int i = 0; i < silahSilindirKursunKapasitesi; i++)
                 {
-                    if (kursunuKazandi > 0)
+                    if (yuklenecekKursunAdedi > 0)
                     {
                         Ray ray = new Ray(mermiBulucuPozisyonu, Vector3.forward);
                         RaycastHit2D rayCastHit2D = Physics2D.GetRayIntersection(ray, 0.5f, mermiLayerCast);
@@ -525,7 +525,7 @@ public class BarrelMotor : MonoBehaviour
 
                                     silahSilindiriniBirTurDondur();
 
-                                    kursunuKazandi--;
+                                    yuklenecekKursunAdedi--;
                                     break;
                                 }
                             }

@@ -57,10 +57,10 @@ public static class EverGreen {
         pos = GameObject.Find("FirlatmaNoktasi10").transform.position;
         firlatmaNoktalari[3] = new Vector2(pos.x, pos.y);
 
-        Vector3 binde = GameObject.Find("BonusFirlatmaNoktasi00").transform.position;
-        bonusFirlatmaNoktalari[0] = new Vector2(binde.x, binde.y);
-        binde = GameObject.Find("BonusFirlatmaNoktasi11").transform.position;
-        bonusFirlatmaNoktalari[1] = new Vector2(binde.x, binde.y);
+        Vector3 bonusPos = GameObject.Find("BonusFirlatmaNoktasi00").transform.position;
+        bonusFirlatmaNoktalari[0] = new Vector2(bonusPos.x, bonusPos.y);
+        bonusPos = GameObject.Find("BonusFirlatmaNoktasi11").transform.position;
+        bonusFirlatmaNoktalari[1] = new Vector2(bonusPos.x, bonusPos.y);
 
         // Ten launch forces: slots 0–4 use x 0.5, slots 5–9 use x 1.0, each with y from 12.5 to
         // 14.5 in steps of 0.5.

@@ -126,8 +126,8 @@ public class MenuButtonManager : MonoBehaviour {
 
 		guiRects.Add("txt_total_credits", 			new Rect(slider_baslangic_noktasi.x , arka_plan_resmi_size.y + title_text_style.fontSize * 2 , 0 , title_text_style.fontSize)  );
 		
-		float scroll_view_width = arka_plan_resmi_size.y - 100;
-		guiRects.Add("slider_upgrades", 	new Rect(slider_baslangic_noktasi.x , 40 + slider_baslangic_noktasi.y , 310 , scroll_view_width)  );
+		float scroll_view_height = arka_plan_resmi_size.y - 100;
+		guiRects.Add("slider_upgrades", 	new Rect(slider_baslangic_noktasi.x , 40 + slider_baslangic_noktasi.y , 310 , scroll_view_height)  );
 
 		guiRects.Add("slider_upgrade_scroll_edilen_alan_boyutlari",	new Rect(0, 0, 200, 420));
 
@@ -158,7 +158,7 @@ public class MenuButtonManager : MonoBehaviour {
 
 
 		// quit menu
-		int quitn_menu_width = Mathf.FloorToInt((Screen.width) * 0.8f);
+		int quitmenu_width = Mathf.FloorToInt((Screen.width) * 0.8f);
 		quitmenu_font_size_large = (int)(42 * EverGreen.resim_kucultme_katsayisi);
 		quitmenu_font_size_small = (int)(34 * EverGreen.resim_kucultme_katsayisi);
 		int quitmenu_label_height = Mathf.FloorToInt((int)(quitmenu_font_size_large * 1.8f));
@@ -170,9 +170,9 @@ public class MenuButtonManager : MonoBehaviour {
 		int quitmenu_oneatusu_ustunden = Mathf.FloorToInt(16 * EverGreen.resim_kucultme_katsayisi);
 		
 		int quitmenu_oneatusu_soldan = Mathf.FloorToInt(22 * EverGreen.resim_kucultme_katsayisi);
-		int ic_genislik = Mathf.FloorToInt(quitn_menu_width - (20 * EverGreen.resim_kucultme_katsayisi) * 2);
+		int ic_genislik = Mathf.FloorToInt(quitmenu_width - (20 * EverGreen.resim_kucultme_katsayisi) * 2);
 
-		guiRects.Add("rect_quitmenu", 					new Rect(Screen.width/2 - quitn_menu_width/2 , Screen.height/2 - quitmenu_height/2 , quitn_menu_width  , quitmenu_height));
+		guiRects.Add("rect_quitmenu", 					new Rect(Screen.width/2 - quitmenu_width/2 , Screen.height/2 - quitmenu_height/2 , quitmenu_width  , quitmenu_height));
 
 		guiRects.Add("rect_quitmenu_cancelbutton", 		new Rect(quitmenu_oneatusu_soldan, quitmenu_padding * 2 + quitmenu_label_height, ic_genislik  , quitmenu_label_height));
 		guiRects.Add("rect_quitmenu_quitbutton", 		new Rect(quitmenu_oneatusu_soldan, quitmenu_padding + quitmenu_oneatusu_ustunden, ic_genislik  , quitmenu_label_height));
@@ -351,7 +351,7 @@ public class MenuButtonManager : MonoBehaviour {
 			
 			int satir_sayisi = MyGameManager.Instance.facebookMotor.myFacebookFriendScores.Count;
 			
-			float scroll_former_top = 200;
+			float scroll_view_height = 200;
 			float scroll_scrolled_view_height = 200;
 	
 			if (satir_sayisi > 0) {
@@ -359,11 +359,11 @@ public class MenuButtonManager : MonoBehaviour {
 				// content height is (rows + 2) * 60, at least 300. With 3 friends: 240 visible and
 				// 300 content. With no friends the view and its content both stay 200 high, so the
 				// message shows whole.
-				scroll_former_top = Mathf.Min(250, Mathf.Max(120 ,  (satir_sayisi + 1) * 60  ) );		
+				scroll_view_height = Mathf.Min(250, Mathf.Max(120 ,  (satir_sayisi + 1) * 60  ) );		
 				scroll_scrolled_view_height = Mathf.Max(300, ( satir_sayisi  + 2  ) * 60  );	
 			}
 	
-			scrollPositionFacebookScoreBoard = GUI.BeginScrollView( new Rect(  slider_baslangic_noktasi.x , 90 * EverGreen.resim_kucultme_katsayisi + slider_baslangic_noktasi.y , 310 , scroll_former_top ), scrollPositionFacebookScoreBoard, new Rect (0, 0, 310, scroll_scrolled_view_height), false, false);
+			scrollPositionFacebookScoreBoard = GUI.BeginScrollView( new Rect(  slider_baslangic_noktasi.x , 90 * EverGreen.resim_kucultme_katsayisi + slider_baslangic_noktasi.y , 310 , scroll_view_height ), scrollPositionFacebookScoreBoard, new Rect (0, 0, 310, scroll_scrolled_view_height), false, false);
 			
 			int sira_numarasi = 0;
 			if( MyGameManager.Instance.facebookMotor.myFacebookFriendScores.Count > 0 ){
@@ -402,13 +402,13 @@ public class MenuButtonManager : MonoBehaviour {
 			
 			GUI.DrawTexture( guiRects["rect_upgrade_timeshifter_bg"] ,  img_up1 );
 			GUI.DrawTexture( guiRects["rect_upgrade_timeshifter"] ,  img_upgrade_objesi_timeshifter );
-			UpgradeObjesi upgradeObjesi = EverGreen.upgradeMotor.IstenilenTipdeUpgradeObjesiGetir( UpgradeObjeTipleri.TimeShifter );
-			if( upgradeObjesi.alinan_adet > 0){
+			UpgradeObjesi upgradeObjesiTimeShifter = EverGreen.upgradeMotor.IstenilenTipdeUpgradeObjesiGetir( UpgradeObjeTipleri.TimeShifter );
+			if( upgradeObjesiTimeShifter.alinan_adet > 0){
 				GUI.DrawTexture(guiRects["rect_upgrade_timeshifter_btn_installed"] , img_btn_satin_alinmis );
 			} else{
 				// The comparison is strict. When the credits exactly equal the price, the player
 				// sees the not-enough-credits image and cannot buy.
-				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesi.fiyati){
+				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesiTimeShifter.fiyati){
 					if  ( GUI.Button(guiRects["rect_upgrade_timeshifter_btn_satinal"] , img_btn_satinal ) ){
 						SatinAlmaIslemSonuclari sonuc = EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.TimeShifter);
 					}
@@ -420,11 +420,11 @@ public class MenuButtonManager : MonoBehaviour {
 
 			GUI.DrawTexture( guiRects["rect_upgrade_doublebelt_bg"]  , img_up1 );
 			GUI.DrawTexture( guiRects["rect_upgrade_doublebelt"]  , img_upgrade_objesi_doublebelt );
-			UpgradeObjesi upgradeObjesi2 = EverGreen.upgradeMotor.IstenilenTipdeUpgradeObjesiGetir( UpgradeObjeTipleri.DoubleBelt );
-			if( upgradeObjesi2.alinan_adet > 0){
+			UpgradeObjesi upgradeObjesiDoubleBelt = EverGreen.upgradeMotor.IstenilenTipdeUpgradeObjesiGetir( UpgradeObjeTipleri.DoubleBelt );
+			if( upgradeObjesiDoubleBelt.alinan_adet > 0){
 				GUI.DrawTexture(  guiRects["rect_upgrade_doublebelt_btn_installed"]  , img_btn_satin_alinmis );
 			} else{
-				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesi2.fiyati){
+				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesiDoubleBelt.fiyati){
 					if  ( GUI.Button(  guiRects["rect_upgrade_doublebelt_btn_satinal"]  , img_btn_satinal ) ){
 						SatinAlmaIslemSonuclari sonuc = EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.DoubleBelt);
 					}
@@ -435,11 +435,11 @@ public class MenuButtonManager : MonoBehaviour {
 
 			GUI.DrawTexture( guiRects["rect_upgrade_proloader_bg"] , img_up1 );
 			GUI.DrawTexture( guiRects["rect_upgrade_proloader"] , img_upgrade_objesi_proloader );
-			UpgradeObjesi upgradeObjesi3 = EverGreen.upgradeMotor.IstenilenTipdeUpgradeObjesiGetir( UpgradeObjeTipleri.ProLoader );
-			if( upgradeObjesi3.alinan_adet > 0){
+			UpgradeObjesi upgradeObjesiProLoader = EverGreen.upgradeMotor.IstenilenTipdeUpgradeObjesiGetir( UpgradeObjeTipleri.ProLoader );
+			if( upgradeObjesiProLoader.alinan_adet > 0){
 				GUI.DrawTexture(  guiRects["rect_upgrade_proloader_btn_installed"] , img_btn_satin_alinmis );
 			} else{
-				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesi3.fiyati){
+				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesiProLoader.fiyati){
 					if  ( GUI.Button(  guiRects["rect_upgrade_proloader_btn_satinal"]  , img_btn_satinal ) ){
 						SatinAlmaIslemSonuclari sonuc = EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.ProLoader);
 					}

@@ -361,8 +361,8 @@ public class ProgressBar : MonoBehaviour
         {
             // Takes the hundredths of the current second; showing below 70 keeps the text on for
             // 0.7 s of every second.
-            float floor = Mathf.FloorToInt(Time.time * 100) % 100;
-            if (floor < 70)
+            float salise = Mathf.FloorToInt(Time.time * 100) % 100;
+            if (salise < 70)
             {
                 GUI.Label(guiRects["txt_kaybetme_aciklamasi"], txt_kaybetme_sebebi, kaybetme_aciklamasi_style);
             }

@@ -71,7 +71,7 @@ public enum ComboDurumu {
 }
 
 public class MyGameManager : MonoBehaviour {
-	/* ************************************* INITIVIALIZERS -- GLOBAL VARIABLES */
+	/* ************************************* INITIALIZERS -- GLOBAL VARIABLES */
 	public static MyGameManager Instance { get; private set;}
 	public SaveDataObject MySavedStats { 
 		get {
@@ -122,7 +122,7 @@ public class MyGameManager : MonoBehaviour {
 	public GoogleAdmobMotor googleAdmobMotor = null;
     public bool achievement_gunloader_gonderildi = false;
 	public string link_market_google_play = "market://details?id=com.ralsara.tapcowboy";
-	private List<AtilabilirObjeler> myTemplist;
+	private List<AtilabilirObjeler> firlatilacakTurdekiObjeler;
 
 	/// <summary>
 	/// Singleton across scene loads: the first instance is kept and sets itself up, and later ones
@@ -173,21 +173,21 @@ public class MyGameManager : MonoBehaviour {
 	private void comboMesajlariniTuret() {
 		GameObject newPrefab;
 		float verticalPosition = 2f;
-		int comboSatirAdedi = 7;
+		int satirdakiComboAdedi = 7;
 		int comboSayiDegeri = 1;
 		// Builds five rows of 6, 5, 4, 3 and 2 messages (20 objects) with combo values 2 to 6. The
 		// rows sit 3 to 7 units above rafSiseIlkPozisyon, and messages are 3 units apart
 		// horizontally.
 		for(int comboSira = 0; comboSira < 5; comboSira++) {
 			verticalPosition++;
-			comboSatirAdedi--;
+			satirdakiComboAdedi--;
 			comboSayiDegeri++;
 
-			for(int comboRow = 0; comboRow < comboSatirAdedi; comboRow++) {
-				Vector2 newPosition = EverGreen.rafSiseIlkPozisyon + new Vector2((comboRow * 3f), verticalPosition);
+			for(int comboSutunu = 0; comboSutunu < satirdakiComboAdedi; comboSutunu++) {
+				Vector2 newPosition = EverGreen.rafSiseIlkPozisyon + new Vector2((comboSutunu * 3f), verticalPosition);
 				GameObject myPrefab = (GameObject)Resources.Load("Prefabs/combo", typeof(GameObject));
 				newPrefab = (GameObject)Instantiate(myPrefab, newPosition, Quaternion.identity);
-				newPrefab.GetComponent<ComboObjesi>().Kur(comboRow, comboSayiDegeri, newPosition);
+				newPrefab.GetComponent<ComboObjesi>().Kur(comboSutunu, comboSayiDegeri, newPosition);
 				listeBekleyenComboMesajObjeleri.Add(newPrefab);
 			}
 		}
@@ -274,10 +274,10 @@ public class MyGameManager : MonoBehaviour {
 	public void ObjeFirlat(AtilabilirObjeTipleri objeTuru = AtilabilirObjeTipleri.NormalObje) {
 		switch(objeTuru) {
 			case AtilabilirObjeTipleri.Patlayici:
-				myTemplist = listePatlayiciBekleyenObjeler;
+				firlatilacakTurdekiObjeler = listePatlayiciBekleyenObjeler;
 				break;
 			default: 
-				myTemplist = listeBekleyenObjeler;
+				firlatilacakTurdekiObjeler = listeBekleyenObjeler;
 				break;
 		}
 		int fireFromLeft = UnityEngine.Random.Range(0, 4); // 0, 1 -> left; 2, 3 -> right
@@ -289,7 +289,7 @@ public class MyGameManager : MonoBehaviour {
 		GameObject atilacakObje = null;
 		lock(_lock) {
 			int bekleyenObjeSayisi = 0;
-			foreach(AtilabilirObjeler myObj in myTemplist) {
+			foreach(AtilabilirObjeler myObj in firlatilacakTurdekiObjeler) {
 				if(!myObj.isAktif) {
 					bekleyenObjeSayisi++;
 				}
@@ -297,7 +297,7 @@ public class MyGameManager : MonoBehaviour {
 			int randomIndex = UnityEngine.Random.Range(0, bekleyenObjeSayisi);
 			int pp = 0;
 			int counter = 0;
-			foreach(AtilabilirObjeler myObj in myTemplist) {
+			foreach(AtilabilirObjeler myObj in firlatilacakTurdekiObjeler) {
 				if(!myObj.isAktif) {
 					if(counter == randomIndex) {
 						atilacakObje = myObj.oyunObjesi;
