@@ -272,7 +272,7 @@ public class BarrelMotor : MonoBehaviour
         int playerGainedPoints = 0;
         int basariliAtisAdedi = 0;
 
-        var cursorItem = (GameObject)GameObject.Instantiate(bullet_cursor, Camera.main.ScreenToWorldPoint(Input.mousePosition) + new Vector3(0, 0, 5), Quaternion.identity);
+        GameObject.Instantiate(bullet_cursor, Camera.main.ScreenToWorldPoint(Input.mousePosition) + new Vector3(0, 0, 5), Quaternion.identity);
 
         // Every hittable object under the cursor is collected, so one shot can hit several
         // overlapping objects and count as a combo.

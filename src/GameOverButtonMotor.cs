@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Drives the game-over screen: each frame while play is stopped it recolours the sign-in dependent
@@ -28,8 +27,6 @@ public class GameOverButtonMotor : MonoBehaviour
 	private bool fb_submitscore_clicked;
 
 	string leaderboard = "YOUR_LEADERBOARD_ID";
-
-	static Dictionary<string,int> gl;
 
 	void Awake()
 	{

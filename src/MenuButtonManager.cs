@@ -77,7 +77,6 @@ public class MenuButtonManager : MonoBehaviour {
 	
 	private bool ses_seviyeleri_degisti = false;
 	
-	private GUIStyle tempSkin = new GUIStyle();
 
 
 	void Awake () {
@@ -161,7 +160,7 @@ public class MenuButtonManager : MonoBehaviour {
 		int quitmenu_width = Mathf.FloorToInt((Screen.width) * 0.8f);
 		quitmenu_font_size_large = (int)(42 * EverGreen.resim_kucultme_katsayisi);
 		quitmenu_font_size_small = (int)(34 * EverGreen.resim_kucultme_katsayisi);
-		int quitmenu_label_height = Mathf.FloorToInt((int)(quitmenu_font_size_large * 1.8f));
+		int quitmenu_label_height = Mathf.FloorToInt(quitmenu_font_size_large * 1.8f);
 		// The label height is an int, so the division by 1.8 yields a float before it is floored
 		// (75 / 1.8 ≈ 41.67, floored to 41).
 		int quitmenu_padding = Mathf.FloorToInt(quitmenu_label_height / 1.8f);
@@ -236,16 +235,13 @@ public class MenuButtonManager : MonoBehaviour {
 	void DoMyWindow(int windowID)
 	{
 		
-		GUIStyle tempSkinLabel = GUI.skin.label;
-		int temp_font_size = quitmenu_font_size_large;
-		GUI.skin.label.fontSize = temp_font_size;
-		GUI.skin.button.fontSize = temp_font_size;
-		GUI.skin.box.fontSize = temp_font_size;
+		GUI.skin.label.fontSize = quitmenu_font_size_large;
+		GUI.skin.button.fontSize = quitmenu_font_size_large;
+		GUI.skin.box.fontSize = quitmenu_font_size_large;
 		
-		Font temp_font = slider_font;
-		GUI.skin.label.font = temp_font;
-		GUI.skin.box.font = temp_font;
-		GUI.skin.button.font = temp_font;
+		GUI.skin.label.font = slider_font;
+		GUI.skin.box.font = slider_font;
+		GUI.skin.button.font = slider_font;
 		
 
 		if (quit_confirmed)
@@ -300,12 +296,10 @@ public class MenuButtonManager : MonoBehaviour {
 		
 		if (model_window_show){
 			aksiyonPause (false);
-			GUIStyle tempSkinLabel = GUI.skin.label;
-			Font temp_font = slider_font;
-			GUI.skin.window.font = temp_font;
-			GUI.skin.box.font = temp_font;
-			GUI.skin.button.font = temp_font;
-			tempSkinLabel.font = temp_font;
+			GUI.skin.window.font = slider_font;
+			GUI.skin.box.font = slider_font;
+			GUI.skin.button.font = slider_font;
+			GUI.skin.label.font = slider_font;
 	
 			GUI.skin.window.fontSize = (int) (32 * EverGreen.resim_kucultme_katsayisi);
 			GUI.backgroundColor = Color.red;
@@ -410,7 +404,7 @@ public class MenuButtonManager : MonoBehaviour {
 				// sees the not-enough-credits image and cannot buy.
 				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesiTimeShifter.fiyati){
 					if  ( GUI.Button(guiRects["rect_upgrade_timeshifter_btn_satinal"] , img_btn_satinal ) ){
-						SatinAlmaIslemSonuclari sonuc = EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.TimeShifter);
+						EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.TimeShifter);
 					}
 				}	else{
 					GUI.DrawTexture( guiRects["rect_upgrade_timeshifter_btn_nocredits"] , img_btn_kredi_yetersiz );
@@ -426,7 +420,7 @@ public class MenuButtonManager : MonoBehaviour {
 			} else{
 				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesiDoubleBelt.fiyati){
 					if  ( GUI.Button(  guiRects["rect_upgrade_doublebelt_btn_satinal"]  , img_btn_satinal ) ){
-						SatinAlmaIslemSonuclari sonuc = EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.DoubleBelt);
+						EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.DoubleBelt);
 					}
 				}else{
 					GUI.DrawTexture( guiRects["rect_upgrade_doublebelt_btn_nocredits"] , img_btn_kredi_yetersiz );
@@ -441,7 +435,7 @@ public class MenuButtonManager : MonoBehaviour {
 			} else{
 				if( MyGameManager.Instance.toplamKazanilanAltin > upgradeObjesiProLoader.fiyati){
 					if  ( GUI.Button(  guiRects["rect_upgrade_proloader_btn_satinal"]  , img_btn_satinal ) ){
-						SatinAlmaIslemSonuclari sonuc = EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.ProLoader);
+						EverGreen.upgradeMotor.UpgradeSatinAl(UpgradeObjeTipleri.ProLoader);
 					}
 				}else{
 					GUI.DrawTexture( guiRects["rect_upgrade_proloader_btn_nocredits"] , img_btn_kredi_yetersiz );

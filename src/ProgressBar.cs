@@ -211,7 +211,7 @@ public class ProgressBar : MonoBehaviour
         // ------------------------------------------------------------------------------------------------------------------------
         guiRects.Add("health_bar_baslangic_pozisyonu", new Rect(health_bar_baslangic_pozisyonu.x, health_bar_baslangic_pozisyonu.y, health_bar_size.x, health_bar_size.y));
         // Local rect for drawing inside the bar group; the groups below clip to it.
-        guiRects.Add("health_bar_size", new Rect(0, 0, (float)health_bar_size.x, (float)health_bar_size.y));
+        guiRects.Add("health_bar_size", new Rect(0, 0, health_bar_size.x, health_bar_size.y));
 
         guiRects.Add("health_grup_baslangic_pozisyonu", new Rect(health_grup_baslangic_pozisyonu.x, health_grup_baslangic_pozisyonu.y, health_grup_arkaplan_size.x, health_grup_arkaplan_size.y));
 
@@ -221,7 +221,7 @@ public class ProgressBar : MonoBehaviour
 
         guiRects.Add("bullet_grup_baslangic_pozisyonu", new Rect(bullet_grup_baslangic_pozisyonu.x, bullet_grup_baslangic_pozisyonu.y, bullet_grup_arkaplan_size.x, bullet_grup_arkaplan_size.y));
         guiRects.Add("bullet_bar_baslangic_pozisyonu", new Rect(bullet_bar_baslangic_pozisyonu.x, bullet_bar_baslangic_pozisyonu.y, bullet_bar_size.x, bullet_bar_size.y));
-        guiRects.Add("bullet_bar_size", new Rect(0, 0, (float)bullet_bar_size.x, (float)bullet_bar_size.y));
+        guiRects.Add("bullet_bar_size", new Rect(0, 0, bullet_bar_size.x, bullet_bar_size.y));
 
         // Drawn first, offset by one or two pixels in black, to give the white text a drop shadow.
         guiRects.Add("bullet_counter_background", new Rect(bullet_counter_baslangic_pozisyonu.x + 1, bullet_counter_baslangic_pozisyonu.y + 2, 0, 0));
@@ -336,7 +336,7 @@ public class ProgressBar : MonoBehaviour
 
             // The fill is shifted right rather than cropped: with 59 total and 20 left it starts
             // at about 66% of the width, leaving the right 34% filled.
-            GUI.DrawTexture(new Rect(bullet_bar_size.x * (1 - (bullet_kalan_adet / Toplam_Kursun_Sayisi)), 0, (float)bullet_bar_size.x, (float)bullet_bar_size.y), tempTexture);
+            GUI.DrawTexture(new Rect(bullet_bar_size.x * (1 - (bullet_kalan_adet / Toplam_Kursun_Sayisi)), 0, bullet_bar_size.x, bullet_bar_size.y), tempTexture);
         GUI.EndGroup();
         GUI.EndGroup();
 

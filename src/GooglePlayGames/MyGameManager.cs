@@ -295,7 +295,6 @@ public class MyGameManager : MonoBehaviour {
 				}
 			}
 			int randomIndex = UnityEngine.Random.Range(0, bekleyenObjeSayisi);
-			int pp = 0;
 			int counter = 0;
 			foreach(AtilabilirObjeler myObj in firlatilacakTurdekiObjeler) {
 				if(!myObj.isAktif) {
@@ -305,7 +304,6 @@ public class MyGameManager : MonoBehaviour {
 					}
 					counter++;
 				}
-				pp++;
 			}
 			// When no idle object is left in the pool, nothing is thrown this time.
 			if(atilacakObje == null) {
@@ -517,7 +515,7 @@ public class MyGameManager : MonoBehaviour {
 				// 15 to 19 divided by 10 gives a wait of 1.5 to 1.9 seconds between training
 				// throws.
 				int bekleme_belirleyici = UnityEngine.Random.Range(15, 20);
-				yield return new WaitForSeconds((((float)bekleme_belirleyici)/10f));
+				yield return new WaitForSeconds(bekleme_belirleyici / 10f);
 			}
 			//---------------------------------------- Egitim Asamasi -- X
 			//---------------------------------------- Normal Asama
@@ -644,8 +642,7 @@ public class MyGameManager : MonoBehaviour {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new KayitDosyasiBinder();
 			using(FileStream file = File.Open(kayitDosyası, FileMode.Open)) {
-				SaveDataObject data = (SaveDataObject)bf.Deserialize(file);
-				savedData = data;
+				savedData = (SaveDataObject)bf.Deserialize(file);
 			}
 		}
 		return savedData;
@@ -803,13 +800,11 @@ public class UpgradeMotor {
 	public SatinAlmaIslemSonuclari UpgradeSatinAl(UpgradeObjeTipleri tip) {
 		SatinAlmaIslemSonuclari sonuc = SatinAlmaIslemSonuclari.BelirsizHata;
 		UpgradeObjesi currentUpObj = null;
-		int index = 0;
 		foreach(UpgradeObjesi upObj in upgradeObjeListesi) {
 			if(upObj.tip == tip) {
 				currentUpObj = upObj;
 				break;
 			}
-			index++;
 		}
 		if(currentUpObj == null) {
 			sonuc = SatinAlmaIslemSonuclari.BelirsizHata;
