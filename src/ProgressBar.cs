@@ -130,11 +130,9 @@ public class ProgressBar : MonoBehaviour
         health_grup_baslangic_pozisyonu = new Vector2(5, 5);
         health_grup_arkaplan_size = new Vector2(healthGrupArkaplanTasarimi.width * resim_kucultme_katsayisi, healthGrupArkaplanTasarimi.height * resim_kucultme_katsayisi);
 
-        // Both coordinates are offset from the group's x, which works only because the group
-        // starts at (5, 5).
-        health_bar_baslangic_pozisyonu = new Vector2(health_grup_baslangic_pozisyonu.x + 95 * resim_kucultme_katsayisi, health_grup_baslangic_pozisyonu.x + 43 * resim_kucultme_katsayisi);
+        health_bar_baslangic_pozisyonu = new Vector2(health_grup_baslangic_pozisyonu.x + 95 * resim_kucultme_katsayisi, health_grup_baslangic_pozisyonu.y + 43 * resim_kucultme_katsayisi);
         health_bar_size = new Vector2(93 * resim_kucultme_katsayisi, 18 * resim_kucultme_katsayisi);
-        health_bar_zaman_baslangic_pozisyonu = new Vector2(health_grup_baslangic_pozisyonu.x + 28 * resim_kucultme_katsayisi, health_grup_baslangic_pozisyonu.x + 50 * resim_kucultme_katsayisi);
+        health_bar_zaman_baslangic_pozisyonu = new Vector2(health_grup_baslangic_pozisyonu.x + 28 * resim_kucultme_katsayisi, health_grup_baslangic_pozisyonu.y + 50 * resim_kucultme_katsayisi);
 
         ikon_can_pozisyonu = health_grup_baslangic_pozisyonu + new Vector2(96 * resim_kucultme_katsayisi, 70 * resim_kucultme_katsayisi);
         ikon_can_size = new Vector2(ikon_can.width * resim_kucultme_katsayisi * 1.3f, ikon_can.height * resim_kucultme_katsayisi * 1.3f);
@@ -144,7 +142,7 @@ public class ProgressBar : MonoBehaviour
         // Anchored to the right edge using the screen width read once here; a later resolution
         // change does not move it.
         bullet_grup_baslangic_pozisyonu = new Vector2(Screen.width - bullet_grup_arkaplan_size.x - 5, 5);
-        bullet_bar_baslangic_pozisyonu = new Vector2(bullet_grup_baslangic_pozisyonu.x + 48 * resim_kucultme_katsayisi, 5 + 43 * resim_kucultme_katsayisi);
+        bullet_bar_baslangic_pozisyonu = new Vector2(bullet_grup_baslangic_pozisyonu.x + 48 * resim_kucultme_katsayisi, bullet_grup_baslangic_pozisyonu.y + 43 * resim_kucultme_katsayisi);
         bullet_bar_size = health_bar_size;
         bullet_counter_baslangic_pozisyonu = bullet_grup_baslangic_pozisyonu + new Vector2(166 * resim_kucultme_katsayisi, 50 * resim_kucultme_katsayisi);
 
