@@ -84,13 +84,13 @@ public class AtilabilirObjeler : MonoBehaviour
         transform.rigidbody2D.velocity = yon;
     }
 
-    public void Kur(int i = 0, float beklemePozisyonuSirasi = 0)
+    public void Kur(int i = 0, float rafSeviyesi = 0)
     {
         spawnSirasi = i;
         // Each object gets its own parking spot, 3 units apart along x per spawn index, with the
         // second argument as the y offset. For example, index 2 sits 6 units right of
         // rafSiseIlkPozisyon.
-        beklemePozisyonu = EverGreen.rafSiseIlkPozisyon + new Vector2(spawnSirasi * 3,beklemePozisyonuSirasi);
+        beklemePozisyonu = EverGreen.rafSiseIlkPozisyon + new Vector2(spawnSirasi * 3,rafSeviyesi);
 
         switch (objeTuru)
         {
