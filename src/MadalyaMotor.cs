@@ -2,16 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 public class MadalyaMotor  {
 
-    /// <summary>
-    /// Each instance loads the saved medals once.
-    /// </summary>
-    bool kuruldu = false;
-
     List<MadalyaTipleri> kazanilmisMadalyalar = new List<MadalyaTipleri>();
 
     public MadalyaMotor() {
-        if(!kuruldu)
-            Kur();
+        Kur();
     }
 
     public void TestMadalya() {
@@ -23,7 +17,6 @@ public class MadalyaMotor  {
     }
 
     void Kur() {
-        kuruldu = true;
         // Copies saved medals and skips duplicates, so each type appears once.
         foreach (var item in MyGameManager.Instance.MySavedStats.kazanilmisMadalyalar)
 		{

@@ -705,19 +705,11 @@ public class UpgradeObjesi {
 
 public class UpgradeMotor {
 	private List<UpgradeObjesi> upgradeObjeListesi = new List<UpgradeObjesi>();
-	/// <summary>
-	/// Each UpgradeMotor builds its list once.
-	/// </summary>
-	private bool kuruldu = false;
-
 	public UpgradeMotor() {
-		if(!kuruldu) {
-			Kur();
-		}
+		Kur();
 	}
 
 	private void Kur() {
-		kuruldu = true;
 		foreach(UpgradeObjeTipleri upt in Enum.GetValues(typeof(UpgradeObjeTipleri))) {
 			UpgradeObjesi upObj = null;
 			if(upObj == null) {
